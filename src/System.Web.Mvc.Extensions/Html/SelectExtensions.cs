@@ -100,6 +100,39 @@ namespace System.Web.Mvc.Extensions.Html
         {
             return DropDownKeyList<T>(htmlHelper, name, list, optionLabel, selectedValue, null);
         }
+
+        public static MvcHtmlString DropDownKeyList<T>(this HtmlHelper htmlHelper, String name, Dictionary<string, T> list, String optionLabel, T selectedValue, object htmlAttributes)
+        {
+            var sb = new TagBuilder("select");
+            if (name.IsNotEmtpy())
+            {
+                sb.MergeAttribute("name", name, true);
+                sb.MergeAttribute("id", name, true);
+            }
+            if (htmlAttributes != null)
+            {
+                sb.MergeAttributes(htmlAttributes.ToHtmlAttributes());
+            }
+            if (optionLabel.IsNotEmtpy())
+            {
+                var optionItem = optionLabel.Split('|');
+                var text = optionItem[0];
+                var val = optionItem.Length == 2 ? optionItem[1] : "-1";
+                sb.InnerHtml += string.Format("<option value=\"{1}\">{0}</option>", HttpUtility.HtmlEncode(text), HttpUtility.HtmlEncode(val));
+            }
+            foreach (var item in list)
+            {
+                var itemTag = new TagBuilder("option");
+                if (Equals(item.Value, selectedValue))
+                {
+                    itemTag.MergeAttribute("selected", "selected");
+                }
+                itemTag.MergeAttribute("value", Convert.ToString(item.Value));
+                itemTag.InnerHtml = HttpUtility.HtmlEncode(item.Key);
+                sb.InnerHtml += itemTag.ToString();
+            }
+            return MvcHtmlString.Create(sb.ToString());
+        }
         public static MvcHtmlString DropDownKeyListFor<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TProperty>> expression, Dictionary<string, TProperty> list)
         {
             return DropDownKeyListFor<TModel, TProperty>(htmlHelper, expression, list, null, null);
