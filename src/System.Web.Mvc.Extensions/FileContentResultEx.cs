@@ -58,11 +58,11 @@ namespace System.Web.Mvc.Extensions
                     response.Buffer = true;
                     response.BufferOutput = false;
                     response.WriteFile(FilePath);
-                    response.End();
                     if (IsDelete)
                     {
                         fileInfo.Delete();
                     }
+                    response.End();
                 }
                 else
                 {
