@@ -1,0 +1,1 @@
+<%@ Application Inherits="Example.MvcApplication" Language="C#" %>
