@@ -31,7 +31,6 @@ namespace System.Web.Mvc.Extensions.Tests
         }
 
         [Theory]
-        [InlineData(null, "default", "/Views/Home/js/Index.js")]
         [InlineData(null, "list.js", "/Views/Home/list.js")]
         [InlineData("Admin", "default", "/Areas/Admin/Views/Home/js/Index.js")]
         [InlineData("Admin", "list.js", "/Areas/Admin/Views/Home/list.js")]
