@@ -27,7 +27,7 @@ namespace System.Web.Mvc.Extensions.Tests
         [Fact]
         public void RadioButtonInsideItsLabel()
         {
-            Assert.Equal("<label><input checked=\"checked\" id=\"sex_1\" name=\"sex\" type=\"radio\" value=\"1\"></input>Male</label>", html.RadioButtonEx("sex", "sex_1", 1, "Male", true).ToString());
+            Assert.Equal("<label><input checked=\"checked\" id=\"sex_1\" name=\"sex\" type=\"radio\" value=\"1\"></input>&lt;Male&gt;</label>", html.RadioButtonEx("sex", "sex_1", 1, "<Male>", true).ToString());
             Assert.Equal("<label><input id=\"Age_3\" name=\"Age\" type=\"radio\" value=\"3\"></input>3</label>", html.RadioButtonForEx(m => m.Age, "Age_3", 3, "3").ToString());
             Assert.Contains("checked=\"checked\"", html.RadioButtonForEx(m => m.Age, "Age_2", 2, "2").ToString());
         }

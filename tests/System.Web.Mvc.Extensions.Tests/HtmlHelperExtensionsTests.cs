@@ -52,11 +52,11 @@ namespace System.Web.Mvc.Extensions.Tests
         public void PlainTags()
         {
             Assert.Equal("<img class=\"logo\" id=\"logo\" name=\"logo\" src=\"/Content/logo.png\"></img>", html.Img("~/Content/logo.png", "logo", new { @class = "logo" }).ToString());
-            Assert.Equal("<label for=\"Name\">Name</label>", html.LabelEx("Name", "Name").ToString());
+            Assert.Equal("<label for=\"Name\">&lt;Name&gt;</label>", html.LabelEx("Name", "<Name>").ToString());
             Assert.Equal("<input id=\"go\" name=\"go\" type=\"button\" value=\"Go\"></input>", html.Button("go", "Go").ToString());
             Assert.Equal("<input id=\"save\" name=\"save\" type=\"submit\" value=\"Save\"></input>", html.SubmitButton("save", "Save").ToString());
             Assert.Equal("<input type=\"reset\" value=\"Reset\"></input>", html.ResetButton(null, "Reset").ToString());
-            Assert.Equal("<a href=\"/Home/About\" target=\"_blank\">About</a>", html.Link("About", "~/Home/About", new { target = "_blank" }).ToString());
+            Assert.Equal("<a href=\"/Home/About\" target=\"_blank\">About &amp; us</a>", html.Link("About & us", "~/Home/About", new { target = "_blank" }).ToString());
         }
 
         [Fact]

@@ -256,7 +256,7 @@ namespace System.Web.Mvc.Extensions.Html
                 tagBuilder.MergeAttributes(htmlAttributes.ToHtmlAttributes());
             }
             tagBuilder.MergeAttribute("for", forName);
-            tagBuilder.InnerHtml = text;
+            tagBuilder.InnerHtml = HttpUtility.HtmlEncode(text);
             return MvcHtmlString.Create(tagBuilder.ToString());
         }
 
@@ -346,7 +346,7 @@ namespace System.Web.Mvc.Extensions.Html
             {
                 tagBuilder.MergeAttributes(htmlAttributes.ToHtmlAttributes());
             }
-            tagBuilder.InnerHtml = text;
+            tagBuilder.InnerHtml = HttpUtility.HtmlEncode(text);
             return MvcHtmlString.Create(tagBuilder.ToString());
         }
 

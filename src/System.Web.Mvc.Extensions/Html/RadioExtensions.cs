@@ -34,7 +34,7 @@ namespace System.Web.Mvc.Extensions.Html
             if (isChecked)
                 tagBuilder1.MergeAttribute("checked", "checked");
             TagBuilder tagBuilder2 = new TagBuilder("label");
-            tagBuilder2.InnerHtml = tagBuilder1.ToString() + (optionLabel.IsNullOrEmpty() ? "" : optionLabel);
+            tagBuilder2.InnerHtml = tagBuilder1.ToString() + (optionLabel.IsNullOrEmpty() ? "" : HttpUtility.HtmlEncode(optionLabel));
             if (htmlAttributes != null)
                 tagBuilder2.MergeAttributes(htmlAttributes.ToHtmlAttributes());
             return MvcHtmlString.Create(tagBuilder2.ToString());
