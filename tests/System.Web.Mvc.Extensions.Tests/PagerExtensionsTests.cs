@@ -49,8 +49,8 @@ namespace System.Web.Mvc.Extensions.Tests
         {
             Assert.Contains("<a href='/Admin/News/List-5/P1' title='查看第2页'>2</a>", OnPage(0, 5, "Admin").Pager(10, 35).ToString());
             Assert.Contains("<a href='/News/List-5?q=a' title='查看第1页'>1</a>", OnPage(1, 5).Pager(10, 35, "?q=a").ToString());
-            Assert.Contains("<a href='/News/List/P1?q=a&amp;t=1' title='查看第2页'>2</a>", OnPage(0).Pager(10, 35, new { q = "a", t = 1 }).ToString());
-            Assert.Contains("<a href='/News/List?q=b' title='查看第1页'>1</a>", OnPage(1).Pager(10, 35, new Dictionary<string, string> { { "q", "b" } }).ToString());
+            Assert.Contains("<a href='/News/List/P1?q=a+b&amp;t=1' title='查看第2页'>2</a>", OnPage(0).Pager(10, 35, new { q = "a b", t = 1 }).ToString());
+            Assert.Contains("<a href='/News/List?q=b%26c' title='查看第1页'>1</a>", OnPage(1).Pager(10, 35, new Dictionary<string, string> { { "q", "b&c" } }).ToString());
         }
 
         [Fact]

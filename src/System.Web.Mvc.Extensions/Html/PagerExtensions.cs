@@ -17,7 +17,7 @@ namespace System.Web.Mvc.Extensions.Html
             {
                 foreach (var item in dictionary.Keys)
                 {
-                    paramList.Add(item + "=" + dictionary[item]);
+                    paramList.Add(item + "=" + HttpUtility.UrlEncode(Convert.ToString(dictionary[item])));
                 }
             }
             return Pager(htmlHelper, pageSize, itemCount, paramList);
@@ -31,7 +31,7 @@ namespace System.Web.Mvc.Extensions.Html
                 var loutevaluedic = new RouteValueDictionary(routeData);
                 foreach (var item in loutevaluedic)
                 {
-                    paramList.Add(item.Key + "=" + item.Value);
+                    paramList.Add(item.Key + "=" + HttpUtility.UrlEncode(Convert.ToString(item.Value)));
                 }
             }
             return Pager(htmlHelper, pageSize, itemCount, paramList);
@@ -73,7 +73,7 @@ namespace System.Web.Mvc.Extensions.Html
             var linkindex = "<a href='{1}' class='page-first{0}'title='查看首页'>首页</a>";
             var linkendindex = "<a href='{1}' class='page-end{0}'title='查看末页'>末页</a>";
             var nolink = "<a class='{1}'>{0}</a>";
-            var tempRoot = "~/" + (area == null ? "" : area) + "";
+            var tempRoot = "~" + (area.IsNullOrEmpty() ? "" : "/" + area) + "";
             string activeClass = "current";
             var divMain = new TagBuilder("div");
             divMain.AddCssClass("pager");
