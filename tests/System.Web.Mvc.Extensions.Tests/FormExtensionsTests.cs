@@ -61,6 +61,7 @@ namespace System.Web.Mvc.Extensions.Tests
         {
             Assert.Equal("<select id=\"Color\" name=\"Color\"><option value=\"0\">Pick &amp; go</option><option value=\"1\">Red</option><option selected=\"selected\" value=\"2\">Green</option></select>", html.EnumDropDownList("Color", "Pick & go|0", Color.Green).ToString());
             Assert.StartsWith("<select><option value=\"-1\">Any</option>", html.EnumDropDownList<Color>(null, "Any").ToString());
+            Assert.DoesNotContain("selected", html.EnumDropDownList<DayOfWeek>("day", "Any").ToString());
             Assert.Throws<Exception>(() => html.EnumDropDownList<int>("Age"));
         }
 

@@ -15,7 +15,7 @@ namespace System.Web.Mvc.Extensions.Html
         }
         public static MvcHtmlString EnumDropDownList<T>(this HtmlHelper htmlHelper, string name, string optionLabel)
         {
-            return EnumDropDownList<T>(htmlHelper, name, optionLabel, default(T), null);
+            return EnumDropDownList<T>(htmlHelper, name, optionLabel, (T)Enum.ToObject(typeof(T), -1), null);
         }
         public static MvcHtmlString EnumDropDownList<T>(this HtmlHelper htmlHelper, string name, T selectedValue)
         {
@@ -31,7 +31,7 @@ namespace System.Web.Mvc.Extensions.Html
         }
         public static MvcHtmlString EnumDropDownList<T>(this HtmlHelper htmlHelper, string name, string optionLabel, object htmlAttributes)
         {
-            return EnumDropDownList<T>(htmlHelper, name, optionLabel, default(T), htmlAttributes);
+            return EnumDropDownList<T>(htmlHelper, name, optionLabel, (T)Enum.ToObject(typeof(T), -1), htmlAttributes);
         }
         public static MvcHtmlString EnumDropDownList<T>(this HtmlHelper htmlHelper, string name, T selectedValue, object htmlAttributes)
         {
