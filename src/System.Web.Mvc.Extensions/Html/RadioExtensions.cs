@@ -25,19 +25,19 @@ namespace System.Web.Mvc.Extensions.Html
 
         public static MvcHtmlString RadioButtonEx(this HtmlHelper htmlHelper, string name, string id, object value, string optionLabel, bool isChecked, object htmlAttributes)
         {
-            TagBuilder tagBuilder1 = new TagBuilder("input");
-            tagBuilder1.MergeAttribute("type", "radio");
-            tagBuilder1.MergeAttribute("name", name, true);
-            tagBuilder1.MergeAttribute("id", id.IsNotEmtpy() ? id : name, true);
+            TagBuilder inputTagBuilder = new TagBuilder("input");
+            inputTagBuilder.MergeAttribute("type", "radio");
+            inputTagBuilder.MergeAttribute("name", name, true);
+            inputTagBuilder.MergeAttribute("id", id.IsNotEmtpy() ? id : name, true);
             if (value != null)
-                tagBuilder1.MergeAttribute("value", Convert.ToString(value));
+                inputTagBuilder.MergeAttribute("value", Convert.ToString(value));
             if (isChecked)
-                tagBuilder1.MergeAttribute("checked", "checked");
-            TagBuilder tagBuilder2 = new TagBuilder("label");
-            tagBuilder2.InnerHtml = tagBuilder1.ToString() + (optionLabel.IsNullOrEmpty() ? "" : HttpUtility.HtmlEncode(optionLabel));
+                inputTagBuilder.MergeAttribute("checked", "checked");
+            TagBuilder labelTagBuilder = new TagBuilder("label");
+            labelTagBuilder.InnerHtml = inputTagBuilder.ToString() + (optionLabel.IsNullOrEmpty() ? "" : HttpUtility.HtmlEncode(optionLabel));
             if (htmlAttributes != null)
-                tagBuilder2.MergeAttributes(htmlAttributes.ToHtmlAttributes());
-            return MvcHtmlString.Create(tagBuilder2.ToString());
+                labelTagBuilder.MergeAttributes(htmlAttributes.ToHtmlAttributes());
+            return MvcHtmlString.Create(labelTagBuilder.ToString());
         }
 
         public static MvcHtmlString RadioButtonForEx<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TProperty>> expression, string id, object checkValue, string optionLabel)
@@ -51,19 +51,19 @@ namespace System.Web.Mvc.Extensions.Html
                 throw new ArgumentNullException("expression");
             string expressionText = ExpressionHelper.GetExpressionText(expression);
             ModelMetadata modelMetadata = ModelMetadata.FromLambdaExpression(expression, htmlHelper.ViewData);
-            bool flag = false;
+            bool isChecked = false;
             if (modelMetadata.Model != null)
             {
                 if (modelMetadata.Model.GetType().IsEnum)
                 {
-                    flag = checkValue.GetType() == typeof(int) ? (int)modelMetadata.Model == (int)checkValue : modelMetadata.Model.ToString().Equals(checkValue);
+                    isChecked = checkValue.GetType() == typeof(int) ? (int)modelMetadata.Model == (int)checkValue : modelMetadata.Model.ToString().Equals(checkValue);
                 }
                 else
                 {
-                    flag = modelMetadata.Model.Equals(checkValue);
+                    isChecked = modelMetadata.Model.Equals(checkValue);
                 }
             }
-            return htmlHelper.RadioButtonEx(expressionText, id, checkValue, optionLabel, flag, htmlAttributes);
+            return htmlHelper.RadioButtonEx(expressionText, id, checkValue, optionLabel, isChecked, htmlAttributes);
         }
 
         public static MvcHtmlString RadioButtonListFor<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TProperty>> expression, IEnumerable<SelectListItem> selectlist)
@@ -137,15 +137,13 @@ namespace System.Web.Mvc.Extensions.Html
         public static MvcHtmlString RadioButtonEnumsFor<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TProperty>> expression, object htmlAttributes)
         {
             ModelMetadata modelMetadata = ModelMetadata.FromLambdaExpression(expression, htmlHelper.ViewData);
-            ExpressionHelper.GetExpressionText(expression);
             Type modelType = modelMetadata.ModelType;
             StringBuilder stringBuilder = new StringBuilder();
             foreach (string enumName in Enum.GetNames(modelType))
             {
-                int num = (int)Enum.Parse(modelType, enumName);
-                string radioId = enumName + "_" + num;
-                MvcHtmlString mvcHtmlString = htmlHelper.RadioButtonForEx(expression, radioId, num, enumName, htmlAttributes);
-                stringBuilder.AppendLine(mvcHtmlString.ToString());
+                int enumValue = (int)Enum.Parse(modelType, enumName);
+                string radioId = enumName + "_" + enumValue;
+                stringBuilder.AppendLine(htmlHelper.RadioButtonForEx(expression, radioId, enumValue, enumName, htmlAttributes).ToString());
             }
             return MvcHtmlString.Create(stringBuilder.ToString());
         }
