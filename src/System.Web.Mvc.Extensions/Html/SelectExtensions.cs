@@ -44,14 +44,14 @@ namespace System.Web.Mvc.Extensions.Html
             {
                 throw new Exception("需要是枚举类型!");
             }
-            var sb = new TagBuilder("select");
+            var selectTagBuilder = new TagBuilder("select");
             if(!string.IsNullOrEmpty(name)){
-                sb.MergeAttribute("name",name,true);
-                sb.MergeAttribute("id",name,true);
+                selectTagBuilder.MergeAttribute("name",name,true);
+                selectTagBuilder.MergeAttribute("id",name,true);
             }
             if (htmlAttributes != null)
             {
-                sb.MergeAttributes(htmlAttributes.ToHtmlAttributes());
+                selectTagBuilder.MergeAttributes(htmlAttributes.ToHtmlAttributes());
             }
             var items = Enum.GetNames(enumType);
             if (optionLabel.IsNotEmtpy())
@@ -59,7 +59,7 @@ namespace System.Web.Mvc.Extensions.Html
                 var optionItem = optionLabel.Split('|');
                 var text = optionItem[0];
                 var val = optionItem.Length == 2 ? optionItem[1] : "-1";
-                sb.InnerHtml += string.Format("<option value=\"{1}\">{0}</option>", HttpUtility.HtmlEncode(text), HttpUtility.HtmlEncode(val));
+                selectTagBuilder.InnerHtml += string.Format("<option value=\"{1}\">{0}</option>", HttpUtility.HtmlEncode(text), HttpUtility.HtmlEncode(val));
             }
             foreach (var item in items)
             {
@@ -70,10 +70,10 @@ namespace System.Web.Mvc.Extensions.Html
                     itemTag.MergeAttribute("selected", "selected");
                 }
                 itemTag.MergeAttribute("value", ((int)enumValue).ToString());
-                itemTag.InnerHtml = item.ToString();
-                sb.InnerHtml += itemTag.ToString();
+                itemTag.InnerHtml = item;
+                selectTagBuilder.InnerHtml += itemTag.ToString();
             }
-            return MvcHtmlString.Create(sb.ToString());
+            return MvcHtmlString.Create(selectTagBuilder.ToString());
         }
 
         public static MvcHtmlString DropDownKeyList<T>(this HtmlHelper htmlHelper, string name, Dictionary<string, T> list)
@@ -103,22 +103,22 @@ namespace System.Web.Mvc.Extensions.Html
 
         public static MvcHtmlString DropDownKeyList<T>(this HtmlHelper htmlHelper, String name, Dictionary<string, T> list, String optionLabel, T selectedValue, object htmlAttributes)
         {
-            var sb = new TagBuilder("select");
+            var selectTagBuilder = new TagBuilder("select");
             if (name.IsNotEmtpy())
             {
-                sb.MergeAttribute("name", name, true);
-                sb.MergeAttribute("id", name, true);
+                selectTagBuilder.MergeAttribute("name", name, true);
+                selectTagBuilder.MergeAttribute("id", name, true);
             }
             if (htmlAttributes != null)
             {
-                sb.MergeAttributes(htmlAttributes.ToHtmlAttributes());
+                selectTagBuilder.MergeAttributes(htmlAttributes.ToHtmlAttributes());
             }
             if (optionLabel.IsNotEmtpy())
             {
                 var optionItem = optionLabel.Split('|');
                 var text = optionItem[0];
                 var val = optionItem.Length == 2 ? optionItem[1] : "-1";
-                sb.InnerHtml += string.Format("<option value=\"{1}\">{0}</option>", HttpUtility.HtmlEncode(text), HttpUtility.HtmlEncode(val));
+                selectTagBuilder.InnerHtml += string.Format("<option value=\"{1}\">{0}</option>", HttpUtility.HtmlEncode(text), HttpUtility.HtmlEncode(val));
             }
             foreach (var item in list)
             {
@@ -129,9 +129,9 @@ namespace System.Web.Mvc.Extensions.Html
                 }
                 itemTag.MergeAttribute("value", Convert.ToString(item.Value));
                 itemTag.InnerHtml = HttpUtility.HtmlEncode(item.Key);
-                sb.InnerHtml += itemTag.ToString();
+                selectTagBuilder.InnerHtml += itemTag.ToString();
             }
-            return MvcHtmlString.Create(sb.ToString());
+            return MvcHtmlString.Create(selectTagBuilder.ToString());
         }
         public static MvcHtmlString DropDownKeyListFor<TModel, TProperty>(this HtmlHelper<TModel> htmlHelper, Expression<Func<TModel, TProperty>> expression, Dictionary<string, TProperty> list)
         {
