@@ -28,8 +28,8 @@ namespace System.Web.Mvc.Extensions.Html
             List<String> paramList = new List<String>();
             if (routeData != null)
             {
-                var loutevaluedic = new RouteValueDictionary(routeData);
-                foreach (var item in loutevaluedic)
+                var routeValues = new RouteValueDictionary(routeData);
+                foreach (var item in routeValues)
                 {
                     paramList.Add(item.Key + "=" + HttpUtility.UrlEncode(Convert.ToString(item.Value)));
                 }
@@ -53,7 +53,7 @@ namespace System.Web.Mvc.Extensions.Html
             var _pageindex = 0;
             try
             {
-                _pageindex = System.Convert.ToInt32(htmlHelper.ViewContext.RouteData.Values["pageindex"].ToString("0"));
+                _pageindex = Convert.ToInt32(htmlHelper.ViewContext.RouteData.Values["pageindex"].ToString("0"));
             }
             catch
             {
@@ -73,7 +73,7 @@ namespace System.Web.Mvc.Extensions.Html
             var linkindex = "<a href='{1}' class='page-first{0}'title='查看首页'>首页</a>";
             var linkendindex = "<a href='{1}' class='page-end{0}'title='查看末页'>末页</a>";
             var nolink = "<a class='{1}'>{0}</a>";
-            var tempRoot = "~" + (area.IsNullOrEmpty() ? "" : "/" + area) + "";
+            var tempRoot = "~" + (area.IsNullOrEmpty() ? "" : "/" + area);
             string activeClass = "current";
             var divMain = new TagBuilder("div");
             divMain.AddCssClass("pager");
