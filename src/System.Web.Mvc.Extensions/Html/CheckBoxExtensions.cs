@@ -59,7 +59,7 @@ namespace System.Web.Mvc.Extensions.Html
             }
 
             string name = ExpressionHelper.GetExpressionText(expression);
-            ModelMetadata metadata = ModelMetadata.FromLambdaExpression<TModel, TProperty>(expression, htmlHelper.ViewData);
+            ModelMetadata metadata = ModelMetadata.FromLambdaExpression(expression, htmlHelper.ViewData);
 
 
             bool isChecked = false;

@@ -5,7 +5,6 @@ namespace System.Web.Mvc.Extensions.Html
 {
     public static class HtmlHelperExtensions
     {
-        // Methods
         public static string ResolveUrl(this HtmlHelper htmlHelper, string relativeUrl)
         {
             if (relativeUrl == null)
@@ -38,7 +37,7 @@ namespace System.Web.Mvc.Extensions.Html
             tagBuilder.MergeAttribute("href", htmlHelper.ResolveUrl(file));
             tagBuilder.MergeAttribute("type", "text/css");
             tagBuilder.MergeAttribute("rel", "stylesheet");
-            tagBuilder.MergeAttributes<string, object>(htmlAttributes);
+            tagBuilder.MergeAttributes(htmlAttributes);
             return MvcHtmlString.Create(tagBuilder.ToString());
         }
         #endregion
@@ -165,11 +164,11 @@ namespace System.Web.Mvc.Extensions.Html
                 {
                     if (item.Contains(".css"))
                     {
-                        TagBuilder tagBuilder1 = new TagBuilder("link");
-                        tagBuilder1.MergeAttribute("href", htmlHelper.ResolveUrl(item));
-                        tagBuilder1.MergeAttribute("type", "text/css");
-                        tagBuilder1.MergeAttribute("rel", "stylesheet");
-                        imports.Add(tagBuilder1.ToString());
+                        TagBuilder linkTagBuilder = new TagBuilder("link");
+                        linkTagBuilder.MergeAttribute("href", htmlHelper.ResolveUrl(item));
+                        linkTagBuilder.MergeAttribute("type", "text/css");
+                        linkTagBuilder.MergeAttribute("rel", "stylesheet");
+                        imports.Add(linkTagBuilder.ToString());
                     }
                     else if (item.Contains(".js"))
                     {
